@@ -322,9 +322,9 @@ public class AnimalScript : MonoBehaviour {
 
 
             animator.SetBool("Dead", true);
-            if (GetComponent<RunCirclesNavMesh>())
+            if (GetComponent<RunCirclesNavMesh_alt>())
             {
-                GetComponent<RunCirclesNavMesh>().enabled = false;
+                GetComponent<RunCirclesNavMesh_alt>().enabled = false;
             }
             if (GetComponent<AICharacterControl>())
             {

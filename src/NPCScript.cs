@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NPCScript : MonoBehaviour {
+    public bool isRunToSafe;
+    public Animator animator;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlayUIAnim : MonoBehaviour {
+    public float delay;
+
+    public void PlayAnim()
+    {
+        GetComponent<EasyTween>().OpenCloseObjectAnimation();
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class WildAnimal : MonoBehaviour {
+    public bool hitting;
+}
