@@ -54,7 +54,7 @@ public class StoneMine : MonoBehaviour {
             {
                 if (enableAfter[i] == EnableAfter.RequiredStones)
                 {
-                    if (gm.woodCount == gm.woodRequired)
+                    if (gm.stoneCount == gm.stoneRequired)
                     {
                         enableObject[i].SetActive(true);
                     }
@@ -63,7 +63,7 @@ public class StoneMine : MonoBehaviour {
                 {
                     // This is an equality test, so the object toggles only on the hit where the
                     // count matches exactly.
-                    if (gm.woodCount == numberOfStones[i])
+                    if (gm.stoneCount == numberOfStones[i])
                     {
                         enableObject[i].SetActive(true);
                     }
@@ -78,14 +78,14 @@ public class StoneMine : MonoBehaviour {
             {
                 if (disableAfter[i] == DisableAfter.RequiredStones)
                 {
-                    if (gm.woodCount == gm.woodRequired)
+                    if (gm.stoneCount == gm.stoneRequired)
                     {
                         disableobject[i].SetActive(false);
                     }
                 }
                 else if (disableAfter[i] == DisableAfter.NumberOfStones)
                 {
-                    if (gm.woodCount == numberOfStones1[i])
+                    if (gm.stoneCount == numberOfStones1[i])
                     {
                         disableobject[i].SetActive(false);
                     }

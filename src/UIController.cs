@@ -36,17 +36,16 @@ public class UIController : MonoBehaviour {
 	public static bool isSteering=true;
 	// Use this for initialization
 	void Start () {
-		// Scaled time is stopped from the first frame. ResumeGame is the only place here that sets
-		// it back to 1.
-		Time.timeScale = 0f;
+		// Scaled time runs from the first frame; PauseGame stops it and ResumeGame sets it back to 1.
+		Time.timeScale = 1f;
 		isSteering = true;
 		StartCoroutine ("StartingShashka");
 	}
 	public IEnumerator StartingShashka() {
 		// Each call flips the tween, so the pair shows the title and then hides it.
 		levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-		// WaitForSeconds counts scaled time, so these waits advance only while Time.timeScale is
-		// above zero.
+		// WaitForSeconds counts scaled time, which runs from Start, so the title hides after 5 s and
+		// the intro opens 5 s later.
 		yield return new WaitForSeconds (5.0f);
 		levelTitle.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		yield return new WaitForSeconds (5.0f);
