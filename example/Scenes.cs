@@ -20,8 +20,17 @@ public static class Scenes
         SceneManager.LoadScene(n);
     }
 
-    /// <summary>An object of the current scene by name, inactive ones too; clones made later if active.</summary>
-    public static GameObject Find(string name) => made.LastOrDefault(g => g && g.name == name) ?? GameObject.Find(name);
+    /// <summary>
+    /// An object of the current scene by name, inactive ones too (clones made later if active); a path
+    /// such as CarTipPanel/PointText names a child.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject g = made.FirstOrDefault(o => o && o.name == names[0]) ?? GameObject.Find(names[0]);
+        foreach (string child in names.Skip(1)) g = g?.transform.Find(child)?.gameObject;
+        return g;
+    }
 
     static void Build(int n)
     {
