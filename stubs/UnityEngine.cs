@@ -193,8 +193,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public void Play() => PlayOneShot(clip);
+        public void Play() => PlayOneShot(null);
         public void PlayOneShot(AudioClip c) => Debug.Log("AudioSource " + name + " plays " + (c ? c.name : "its clip"));
     }
 
