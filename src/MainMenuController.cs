@@ -182,8 +182,7 @@ public class MainMenuController : MonoBehaviour {
 				ConsoliAds.Instance.ShowInterstitial(1);
 		}
 		/// <summary>
-		/// val 1 shows the snow levels and hides the forest ones; val 0 leaves whichever level
-		/// group is already active.
+		/// val 1 shows the snow levels and hides the forest ones; val 0 does the reverse.
 		/// </summary>
 		public IEnumerator MSToLS(int val) { //Some canvas settings are set here and The selection map level is set with the val Index value and "LSPanel.SetActive(true);" activates the Level selection Map
 				for (int i = 0; i < LSItems.Length; i++) {
@@ -207,15 +206,15 @@ public class MainMenuController : MonoBehaviour {
 				LSPanel.SetActive(true);
 	
 				if (val == 0) {
+					ForestLevels.SetActive(true);
+					SnowLevels.SetActive(false);
 				} else if (val == 1) {
 					SnowLevels.SetActive(true);
 					ForestLevels.SetActive(false);
 
 				}
-				// Loops over MSItems.Length but indexes MMItems, so MMItems needs at least as many
-				// entries as MSItems.
 				for (int i = 0; i < MSItems.Length; i++) {
-						MMItems[i].GetComponent<PlayUIAnim>().Invoke("PlayAnim", MSItems[i].GetComponent<PlayUIAnim>().delay);
+						MSItems[i].GetComponent<PlayUIAnim>().Invoke("PlayAnim", MSItems[i].GetComponent<PlayUIAnim>().delay);
 				}
 				FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		}

@@ -55,6 +55,20 @@ public class MenuTests : SceneTest
         Wait(7);
         Assert.True(Active("LSPanel") && Active("ForestLevels"));
         Assert.False(Active("SnowLevels"));
+
+        // From the map panel to the snow levels, back to the maps, then to the forest levels.
+        Load(0);
+        Send("MainMenu", "MMToMS");
+        Wait(1.1f);
+        Send("MainMenu", "MapType", 1);
+        Wait(7);
+        Send("MainMenu", "LSToMS");
+        Wait(1.1f);
+        Assert.True(Active("Map1"));
+        Send("MainMenu", "MapType", 0);
+        Wait(7);
+        Assert.True(Active("ForestLevels"));
+        Assert.False(Active("SnowLevels"));
     }
 
     [Fact]
