@@ -54,7 +54,7 @@ void OnEnable()
 	}
 
 	void FixedUpdate () {
-if(nma.remainingDistance <= nma.stoppingDistance)
+if(nma.hasPath && nma.remainingDistance <= nma.stoppingDistance)
 
 {
 			if(repeatWaypoints){

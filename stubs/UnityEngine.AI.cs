@@ -9,7 +9,7 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         Vector3 destination;
-        bool hasPath;
+        public bool hasPath { get; private set; }
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
         public bool SetDestination(Vector3 target)
         {

@@ -186,6 +186,15 @@ public class GameplayTests : SceneTest
         C<EnemyAI>("Hunter").playerDetected = true;
         Wait(10);
         Assert.Equal(0, patrol.currentWaypoint);
+
+        // Starting away from the first waypoint, it walks there (6 s) before it waits and moves on.
+        Scenes.Load(1);
+        O("Hunter").transform.position = new Vector3(-10, 0, 2);
+        patrol = C<RunCirclesNavMesh_alt>("Hunter");
+        Wait(6);
+        Assert.Equal(0, patrol.currentWaypoint);
+        Wait(1.2f);
+        Assert.Equal(1, patrol.currentWaypoint);
     }
 
     [Fact]
