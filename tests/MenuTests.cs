@@ -50,12 +50,6 @@ public class MenuTests : SceneTest
         Assert.True(Active("LSPanel") && Active("SnowLevels"));
         Assert.False(Active("MMPanel") || Active("ForestLevels") || Active("loading"));
 
-        Load(0);
-        Send("MainMenu", "MapType", 0);
-        Wait(7);
-        Assert.True(Active("LSPanel") && Active("ForestLevels"));
-        Assert.False(Active("SnowLevels"));
-
         // From the map panel to the snow levels, back to the maps, then to the forest levels.
         Load(0);
         Send("MainMenu", "MMToMS");
@@ -67,7 +61,7 @@ public class MenuTests : SceneTest
         Assert.True(Active("Map1"));
         Send("MainMenu", "MapType", 0);
         Wait(7);
-        Assert.True(Active("ForestLevels"));
+        Assert.True(Active("LSPanel") && Active("ForestLevels"));
         Assert.False(Active("SnowLevels"));
     }
 
