@@ -290,7 +290,7 @@ public class MainMenuController : MonoBehaviour {
 				string adPlacement = "rewardedVideo";
 				Debug.Log("rewardedvideo");
 				ShowOptions options = new ShowOptions();
-				options.resultCallback = AdCallbackhanler;
+				options.resultCallback = AdCallbackHandler;
 				if (Advertisement.IsReady(adPlacement)) {
 						Advertisement.Show(adPlacement, options);
 				}
@@ -298,7 +298,7 @@ public class MainMenuController : MonoBehaviour {
 		/// <summary>
 		/// Only a finished ad grants the reward; skipped and failed results just log.
 		/// </summary>
-		void AdCallbackhanler(ShowResult result) {
+		void AdCallbackHandler(ShowResult result) {
 				switch (result) {
 						case ShowResult.Finished:
 								RewardComplete();
