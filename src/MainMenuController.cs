@@ -274,10 +274,10 @@ public class MainMenuController : MonoBehaviour {
 				// cannot call Exit several times.
 				Object.FindObjectOfType<exit>().Exit();
 				ExitBtn.interactable=false;
-				Invoke("truing",0.5f);
+				Invoke("EnableExitButton",0.5f);
 		}
 
-		void truing()
+		void EnableExitButton()
 		{
 			ExitBtn.interactable=true;
 		}
